@@ -1,0 +1,11 @@
+namespace VelriTra.PopEnhance
+{
+    /// <summary>
+    /// Indicates the rendering mode of the Populous process
+    /// </summary>
+    public enum RenderingMode
+    {
+        Software,
+        Hardware
+    };
+}
