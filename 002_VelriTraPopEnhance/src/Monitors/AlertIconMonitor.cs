@@ -6,7 +6,7 @@ namespace VelriTra.PopEnhance.Monitors
     /// <summary>
     /// Read-only monitor over the alert icon table in the hardware renderer's memory.
     /// </summary>
-    class AlertIconMonitor : Monitor
+    public class AlertIconMonitor : Monitor
     {
         public override string Name
         {

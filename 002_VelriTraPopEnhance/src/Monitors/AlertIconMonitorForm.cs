@@ -80,6 +80,7 @@ namespace VelriTra.PopEnhance.Monitors
             btnOK.TabIndex = 3;
             btnOK.Text = "OK";
             btnOK.UseVisualStyleBackColor = true;
+            btnOK.Click += new EventHandler(btnOK_Click);
             // txtInfo
             txtInfo.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom)
             | AnchorStyles.Left)
@@ -125,6 +126,11 @@ namespace VelriTra.PopEnhance.Monitors
         private void nudIDX_ValueChanged(object sender, EventArgs e)
         {
             RefreshAlertIcon();
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Close();
         }
 
         /// <summary>
