@@ -48,7 +48,7 @@ namespace VelriTra.PopEnhance.Tests
         public static Process Start(string file)
         {
             Process process = Process.Start(Path.Combine(Directory, file));
-            // Let it map its memory before anything attaches.
+            // Let it start under its own name before anything looks for it.
             System.Threading.Thread.Sleep(300);
             return process;
         }

@@ -71,7 +71,7 @@ namespace VelriTra.PopEnhance.Tests
 
             Launch(RenderingMode.Software);
 
-            Assert.Equal(1, System.Diagnostics.Process.GetProcessesByName("d3dpoptb").Length);
+            Assert.Single(System.Diagnostics.Process.GetProcessesByName("d3dpoptb"));
             Assert.Empty(System.Diagnostics.Process.GetProcessesByName("poptb"));
             Assert.Equal(0x3F, Attach().GetInt8(0x5177BC));
         }
