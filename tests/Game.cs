@@ -45,12 +45,11 @@ namespace VelriTra.PopEnhance.Tests
         /// <summary>
         /// Starts the stand-in game outside the launcher.
         /// </summary>
-        public static Process Start(string file)
+        public static void Start(string file)
         {
-            Process process = Process.Start(Path.Combine(Directory, file));
+            Process.Start(Path.Combine(Directory, file));
             // Let it start under its own name before anything looks for it.
             System.Threading.Thread.Sleep(300);
-            return process;
         }
 
         /// <summary>
