@@ -13,8 +13,8 @@ namespace VelriTra.PopEnhance
         private MemoryEditManager mMemoryEdits;
         /// <summary>
         /// Address of the flag byte that the injected script polls, with the text buffer starting
-        /// one byte after it. It stays 0 until Activate picks an address for the render mode, and
-        /// PostMessage does nothing while it is 0.
+        /// one byte after it. It is 0 until Activate picks an address for the render mode and again
+        /// after Deactivate, and PostMessage does nothing while it is 0.
         /// </summary>
         private uint mMessageMemory;
         private bool mActive = false;
@@ -86,6 +86,7 @@ namespace VelriTra.PopEnhance
             {
                 mMemoryEdits.DeactivateAll();
             }
+            mMessageMemory = 0;
             mActive = false;
         }
 

@@ -60,10 +60,12 @@ namespace VelriTra.PopEnhance
 
         private void btnPopulousDirectoryBrowse_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog dlg = new FolderBrowserDialog())
             {
-                txtPopulousDirectory.Text = dlg.SelectedPath;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    txtPopulousDirectory.Text = dlg.SelectedPath;
+                }
             }
         }
 
