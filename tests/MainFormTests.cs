@@ -130,7 +130,8 @@ namespace VelriTra.PopEnhance.Tests
             Assert.Equal(opens, monitor != null);
             if (monitor != null)
             {
-                monitor.Close();
+                ((Button)monitor.Controls.Find("btnOK", true).Single()).PerformClick();
+                Assert.DoesNotContain(monitor, Application.OpenForms.Cast<Form>());
             }
             else
             {
