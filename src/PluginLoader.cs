@@ -45,13 +45,13 @@ namespace VelriTra.PopEnhance
             path = Path.GetFullPath(path);
             List<object> createdObjects = new List<object>();
             string[] files = Directory.GetFiles(path, "*.dll");
-            foreach (string file0 in files)
+            foreach (string file in files)
             {
                 // A DLL that fails to load or to list its types is reported and skipped, so the
                 // remaining plugins still load.
                 try
                 {
-                    createdObjects.AddRange(LoadTypes(Assembly.LoadFile(file0)));
+                    createdObjects.AddRange(LoadTypes(Assembly.LoadFile(file)));
                 }
                 catch (Exception e)
                 {
@@ -92,10 +92,7 @@ namespace VelriTra.PopEnhance
         /// <returns></returns>
         private object CreateType(Type type)
         {
-            object obj = System.Activator.CreateInstance(type);
-            if (obj != null)
-                return obj;
-            return null;
+            return Activator.CreateInstance(type);
         }
     }
 }

@@ -272,7 +272,7 @@ namespace VelriTra.PopEnhance
         {
             // The pointer is narrowed to 32 bits through int, like every address this class passes
             // to the game.
-            return (uint)(int)(IntPtr)mMemory.AllocateMemory(size);
+            return (uint)(int)mMemory.AllocateMemory(size);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace VelriTra.PopEnhance
         private uint GetTextPointerAddress()
         {
             // Each entry is a four-byte pointer, so index 3 lands at the table base plus 12.
-            return mProcess.RA(0x95B140, 0x972BA8) + ((uint)mIDX * 4);
+            return mProcess.RA(0x95B140, 0x972BA8) + (mIDX * 4);
         }
 
         public PopulousProcess Process

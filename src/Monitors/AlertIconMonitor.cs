@@ -40,8 +40,8 @@ namespace VelriTra.PopEnhance.Monitors
 
         public override void Show()
         {
-            AlertIconMonitorForm monitor = new AlertIconMonitorForm(this);
-            monitor.Show();
+            AlertIconMonitorForm form = new AlertIconMonitorForm(this);
+            form.Show();
         }
 
         /// <summary>
@@ -50,9 +50,8 @@ namespace VelriTra.PopEnhance.Monitors
         /// </summary>
         public AlertIcon GetAlertIcon(int idx)
         {
-            byte[] dat = Process.GetBytes(0x683B92 + (idx * 45), 45);
-            AlertIcon icon = new AlertIcon(dat);
-            return icon;
+            byte[] data = Process.GetBytes(0x683B92 + (idx * 45), 45);
+            return new AlertIcon(data);
         }
     }
 
