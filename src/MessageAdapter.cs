@@ -150,10 +150,9 @@ namespace VelriTra.PopEnhance
                                                     // skip:
                 0x90,                               // nop (VMCallInternal)
                 0xC3);                              // ret
-            // These are the same addresses as the software path (0x40033A and 0x400361), written
-            // in decimal. Only the message address, the VMCallInternal address and the operands
-            // inside the scripts differ.
-            mMemoryEdits.Activate(new MemorySet(4195130 /* p_loopWorld */, script));
+            // These are the same addresses as the software path. Only the message address, the
+            // VMCallInternal address and the operands inside the scripts differ.
+            mMemoryEdits.Activate(new MemorySet(0x40033A /* p_loopWorld */, script));
 
             // P-Code Script to get FFX Section in ECX then call 005A7F80
             // Also acquire the MessageBox text pointer.
@@ -164,10 +163,10 @@ namespace VelriTra.PopEnhance
                                     0x59,                           // pop ecx
                                     0x90, 0xC3
                                 };
-            mMemoryEdits.Activate(new MemorySet(4195169 /* p_createInfoMessage */, script));
+            mMemoryEdits.Activate(new MemorySet(0x400361 /* p_createInfoMessage */, script));
 
             script = new byte[] { 0xE8, 0x81, 0xBD, 0xF5, 0xFF };
-            mMemoryEdits.Activate(new MemorySet(4867547 /* VMCallInternal */, script));
+            mMemoryEdits.Activate(new MemorySet(0x4A45DB /* VMCallInternal */, script));
         }
     }
 }

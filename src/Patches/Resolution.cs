@@ -89,12 +89,13 @@ namespace VelriTra.PopEnhance.Patches
 
             if (process.RenderingMode == RenderingMode.Software)
             {
-                // 106 is push imm8 and 104 is push imm32; each ushort gives two bytes, padded with
-                // two zero bytes to a full 32-bit operand, so the block is 2 + 5 + 5 = 12 bytes.
+                // 0x6A is push imm8 and 0x68 is push imm32; each ushort gives two bytes, padded
+                // with two zero bytes to a full 32-bit operand, so the block is 2 + 5 + 5 = 12
+                // bytes.
                 newBytes = Hack.ByteArrayMerge(
-                    106, 8,
-                    104, BitConverter.GetBytes(mHeight), 0, 0,
-                    104, BitConverter.GetBytes(mWidth), 0, 0
+                    0x6A, 8,
+                    0x68, BitConverter.GetBytes(mHeight), 0, 0,
+                    0x68, BitConverter.GetBytes(mWidth), 0, 0
                 );
                 // The replacement covers 0x27 bytes, so the 12 pushes are shorter than the range
                 // they overwrite.
@@ -111,9 +112,9 @@ namespace VelriTra.PopEnhance.Patches
                 // Same layout as the software branch, except the first push carries 32 rather than
                 // 8.
                 newBytes = Hack.ByteArrayMerge(
-                    106, 32,
-                    104, BitConverter.GetBytes(mHeight), 0, 0,
-                    104, BitConverter.GetBytes(mWidth), 0, 0
+                    0x6A, 32,
+                    0x68, BitConverter.GetBytes(mHeight), 0, 0,
+                    0x68, BitConverter.GetBytes(mWidth), 0, 0
                 );
                 // The hardware renderer has two call sites, so the same bytes are written at both.
                 mMemoryEdits.Activate(new CodeReplacement(0x410F9A, 0x2C, newBytes));
