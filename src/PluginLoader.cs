@@ -8,14 +8,14 @@ using System.Windows.Forms;
 namespace VelriTra.PopEnhance
 {
     /// <summary>
-    /// Used to instantiate classes inhertited off a certain class.
+    /// Used to instantiate classes inherited off a certain class.
     /// </summary>
     class PluginLoader
     {
         private Type mType;
 
         /// <summary>
-        /// Creates instances of all the plugins iniatiailly within the current assembly.
+        /// Creates instances of all the plugins initially within the current assembly.
         /// </summary>
         /// <param name="type">The type of the base class to inherit off.</param>
         /// <returns></returns>
